@@ -662,11 +662,10 @@ public class LevelManager : MonoBehaviour
     /// <returns>Level finished flag</returns>
     bool CheckLeveLFinsh()
     {
-        // The win sound plays here and again in LevelFinished.
+        // The win sound plays in LevelFinished.
         if (misPlacmentGOList.Count <= 0)
         {
             //Level finished
-            SoundManager.instance.WinSound();
             return true;
         }
         return false;

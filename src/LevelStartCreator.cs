@@ -178,6 +178,8 @@ public class LevelStartCreator : MonoBehaviour
 
     {
 
+        currentHardNess = 0;
+
         indexOfNormalListForCurrentList.Clear();
 
         indexOfMidListForCurrentList.Clear();
@@ -794,8 +796,7 @@ public class LevelStartCreator : MonoBehaviour
 
             PlaceTheChipAndClearCurrentP(indexselOfNull, traGo);
 
-            // currentHardNess is a field that is never reset here, so hardness built up in earlier
-            // calls counts toward this target too.
+            // currentHardNess starts from zero on each call, so each generation moves up to HardNess.
             if (currentHardNess>=HardNess)
 
             {

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Script containig reference to components in any gameObject of this game and also instantiate and store those referneces
 /// </summary>
-public class PoolObject : MonoBehaviour, IPoolObj
+public class PoolObject : MonoBehaviour, IPoolUIObj
 {
 
     private SpriteRenderer render;// "reference of SpriteRenderer"
@@ -36,6 +36,14 @@ public class PoolObject : MonoBehaviour, IPoolObj
                 _collider = GetComponent<Collider2D>();
             }
             return _collider;
+        }
+    }
+
+    public ITileButton tileBtn
+    {
+        get
+        {
+            return GetComponent<ITileButton>();
         }
     }
 

@@ -37,7 +37,7 @@ public class SelectionPannelScript : MonoBehaviour
 
     public void PopUP(int points)
     {
-
+        popUpForUnlockPoints.SetPointsAndActivate(points);
     }
 
     //events for left button and its called when its clicked

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using ButtonSystem;
 
 public class SelectionUIPannelScript : MonoBehaviour
 {
