@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>One test a job of the game, driven through the scene as a player or a level designer drives it.</summary>

@@ -36,8 +36,6 @@ namespace UnityEngine
             Input.Set(KeyCode.None, false, false, Vector3.zero);
         }
 
-        public static GameObject[] Roots() { return roots.ToArray(); }
-
         /// <summary>Runs one frame with this input; the mouse stays where it was when none is given.</summary>
         public static void Frame(KeyCode key = KeyCode.None, bool mouseDown = false, bool mouseUp = false, Vector3? mouse = null, bool overUI = false)
         {
