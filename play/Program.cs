@@ -29,7 +29,7 @@ public class Player
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message);
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
             Console.Write(player.Screen());
         }
@@ -153,7 +153,15 @@ public class Player
                 if (pageList[i] == null) continue;
                 ShowNumbersViaSpriteRen number = pageList[i].GetComponent<ShowNumbersViaSpriteRen>();
                 string page = Digits(number.spriteRenArr) + (number.lockSpRen.gameObject.activeSelf ? "(locked)" : "");
-                pages.Add(i == TouchScriptForLevelUI.instance.currentIndex ? "[" + page + "]" : page);
+                if (i != TouchScriptForLevelUI.instance.currentIndex)
+                {
+                    pages.Add(page);
+                    continue;
+                }
+                pages.Add("[" + page + "]");
+                IPoolObj[] chips = pageList[i].GetComponent<IntistiateLev>().childGOList.Where(c => c != null).ToArray();
+                s.AppendLine("current page preview: target " + string.Concat(chips.Where(c => c.gameObject.layer == 9).Select(c => c.gameObject.tag[0]))
+                    + ", start " + string.Concat(chips.Where(c => c.gameObject.layer == 8).Select(c => c.gameObject.tag[0])));
             }
             Vector3 at = LevelUIManager.instance.startUITrans.position;
             s.AppendLine("pages: " + string.Join(" ", pages) + "   (tap the current page at " + at.x + " " + at.y + ")");
