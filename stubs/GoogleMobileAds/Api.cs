@@ -1,4 +1,5 @@
-// Stand-in for the Google Mobile Ads plug-in: an interstitial "loads" at once and is shown by printing it;
+// Stand-in for the Google Mobile Ads plug-in: an interstitial's load finishes on the engine's next frame (not
+// inside LoadAd), and it is shown once, by printing it;
 // the other types are the ones src/GoogleMobileAds names, empty. Nothing is fetched or shown for real.
 using System;
 
@@ -25,8 +26,8 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-        public void LoadAd(AdRequest request) { loaded = request != null; }
+        public void LoadAd(AdRequest request) { UnityEngine.Engine.nextFrame.Add(() => loaded = request != null); }
         public bool IsLoaded() { return loaded; }
-        public void Show() { UnityEngine.Engine.Log("interstitial shown: " + adUnitId); }
+        public void Show() { loaded = false; UnityEngine.Engine.Log("interstitial shown: " + adUnitId); }
     }
 }
