@@ -48,8 +48,7 @@ namespace UnityEngine
             nextFrame.Clear();
             foreach (Action a in later) a();
 
-            var live = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray()) Collect(root, live, false);
+            List<MonoBehaviour> live = All<MonoBehaviour>();
             foreach (MonoBehaviour b in live)
             {
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; Run(b, "Start"); }
