@@ -780,6 +780,10 @@ public class LevelManager : MonoBehaviour
         grayChipsList.Clear();
         misPlacmentGOList.Clear();
         currentLev = id;//Assign the current level number
+        if (fieldPos.childCount > 0)
+        {
+            Destroy(fieldPos.GetChild(0).gameObject);//Destroy the previous field
+        }
         for (int i = 0; i < levelHandler.levelSetList.Count; i++)
         {
 

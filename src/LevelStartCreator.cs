@@ -978,8 +978,14 @@ public class LevelStartCreator : MonoBehaviour
 
         int indexN=0;
 
-        // Keeps drawing random cells on the shuffled side until it finds one holding a chip. If
-        // that side has no chips at all, this loop never ends.
+        // With no chip on the shuffled side there is none to swap with, and the pair stays on the
+        // middle line.
+        if (!indexOfNormalListForCurrentList.Exists(i => chipList[i] != null))
+        {
+            return;
+        }
+
+        // Keeps drawing random cells on the shuffled side until it finds one holding a chip.
         do
 
         {

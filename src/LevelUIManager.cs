@@ -118,6 +118,7 @@ public class LevelUIManager : MonoBehaviour
             {
                 int x = (currentLevList[i]);
                 currentLevList.RemoveAt(i);
+                i--;
 
                 DestroyUIChip(uiGOList[x]);
                 uiGOList[x] = null;

@@ -19,6 +19,12 @@ public class ObjectPoolScript : MonoBehaviour
         LevelManager.LevelLoaded += ReturnTiles;
     }
 
+    void OnDestroy()
+    {
+        SelectionUIPannelScript.OnDisableMe -= ReturnTiles;
+        LevelManager.LevelLoaded -= ReturnTiles;
+    }
+
     //chip of that colour, gray or not
     public IPoolObj GetGO(ChipsType type, bool isGray)
     {

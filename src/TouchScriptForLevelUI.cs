@@ -248,11 +248,13 @@ public class TouchScriptForLevelUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pending drags and slides are dropped so nothing keeps moving while the object is disabled.
+	/// Pending drags and slides are dropped so nothing keeps moving while the object is disabled;
+	/// a dropped slide no longer holds back input.
 	/// </summary>
 	void OnDisable()
 	{
 		isCheckMoveStart = false;
+		isMoving = false;
 		StopAllCoroutines();
 	}
 
@@ -277,7 +279,8 @@ public class TouchScriptForLevelUI : MonoBehaviour
 
 		yield return null;
 
-		// currentIndex changes one frame after the slide starts, not when it finishes.
+		// currentIndex changes one frame after the slide starts; MoveTOVec clears isMoving when the
+		// slide finishes.
 		if(isRight && currentIndex < maxIndex)
 		{
 			currentIndex++;
@@ -286,8 +289,6 @@ public class TouchScriptForLevelUI : MonoBehaviour
 		{
 			currentIndex--;
 		}
-
-		isMoving = false;
 	}
 
 	IEnumerator ResetPos()

@@ -284,7 +284,8 @@ public class ToughScript : MonoBehaviour
 
 	public void DeleteButtonInEditMode()
 	{
-		if(isChipSel)
+		// While EditButton's placement is pending, isChipSel is set with no chip selected.
+		if(isChipSel && !isPlaceAtEditMode)
 		{
 			// selChipGO is expected to be in chips3DList. Its slot is set to null rather than
 			// removed, so other indices stay valid.

@@ -48,6 +48,11 @@ public class UIManagerScript : MonoBehaviour
 		LevelManager.LevelLoaded+= LevelLoaded;
 	}
 
+	void OnDestroy ()
+	{
+		LevelManager.LevelLoaded-= LevelLoaded;
+	}
+
 	void Update ()
 	{	
 	}

@@ -191,6 +191,10 @@ public class JobTests : GameTest
         Do("click Close", "click Left", "tap 0 20");
         Assert.True(UI.gamePlayPannel.activeSelf);
         Assert.Equal(2, LevelManager.instance.currentLev);
+        Do("click Levels");
+        Player.Buttons().Last(b => b.name == "Right").onClick.Invoke();
+        Do("click Back", "click Play", "drag 5 20 -5 20");
+        Assert.Equal(1, TouchScriptForLevelUI.instance.currentIndex);
     }
 
     [Fact]
@@ -222,8 +226,10 @@ public class JobTests : GameTest
     {
         Start("call LevelManager.SetLevEditMode 4 4 2", "call ToughScript.EditButton Blue", "tap 2 2");
         Assert.Equal(Cells(32, 10, 'B'), Layout(LevelManager.instance.chips3DList));
-        Do("tap 2 2", "call ToughScript.DeleteButtonInEditMode");
-        Assert.Equal(Cells(32), Layout(LevelManager.instance.chips3DList));
+        Do("tap 2 2", "tap 1 1", "call ToughScript.EditButton Green", "call ToughScript.DeleteButtonInEditMode", "tap 2 2");
+        Assert.Equal(Cells(32, 5, 'B', 10, 'G'), Layout(LevelManager.instance.chips3DList));
+        Do("tap 1 1", "call ToughScript.DeleteButtonInEditMode");
+        Assert.Equal(Cells(32, 10, 'G'), Layout(LevelManager.instance.chips3DList));
     }
 
     [Fact]
@@ -248,6 +254,10 @@ public class JobTests : GameTest
         Assert.Equal(6, LevelManager.instance.chips3DList.Count(c => c != null && c.tag != "FieldChip"));
         Do("call LevelManager.LoadLevelForStartEdit 2", "call LevelStartCreator.LevelGenerator");
         Assert.True(first > 1 && Logged("traget Index vec") - first > 1);
+        string pairOnTheMidLine = Cells(50, 10, 'B', 11, 'B');
+        LevelHandler.instance.levelSetList.Add(new LevelSet { id = 9, size3D = new Vector3(5f, 5f, 2f), finishedStr = string.Join(",", pairOnTheMidLine.Select(c => c == 'B' ? 1 : 0)) });
+        Do("call LevelManager.LoadLevelForStartEdit 9", "call LevelStartCreator.LevelGenerator");
+        Assert.Equal(pairOnTheMidLine, Layout(LevelManager.instance.chips3DList));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop: the frame driver of this stand-in (not a Unity API), with Time
-// and Input as it sets them. One Frame runs Starts, Updates, coroutines, invokes, then deferred destroys.
+// and Input as it sets them. One Frame runs Starts, Updates, coroutines, invokes, then deferred destroys
+// (OnDisable, then OnDestroy).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,7 +144,9 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 c.destroyed = true;
-                if (c is MonoBehaviour b) StopRoutines(b);
+                if (!(c is MonoBehaviour b)) continue;
+                StopRoutines(b);
+                if (b.awoken) Run(b, "OnDestroy");
             }
             foreach (Transform child in go.transform.children) Mark(child.gameObject);
         }
