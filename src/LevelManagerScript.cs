@@ -544,16 +544,14 @@ public class LevelManager : MonoBehaviour
             {
                 if (cross.z == -1)
                 {
-                    Vector3 vec = new Vector3(rotVec[i].x + origin.x, rotVec[i].y + origin.y,indexVec.z);//New index vector
-                    return vec;
+                    return new Vector3(rotVec[i].x + origin.x, rotVec[i].y + origin.y,indexVec.z);//New index vector
                 }
             }
             else
             {
                 if (cross.z == 1)
                 {
-                    Vector3 vec = new Vector3(rotVec[i].x + origin.x, rotVec[i].y + origin.y, indexVec.z); ;//New index vector
-                    return vec;
+                    return new Vector3(rotVec[i].x + origin.x, rotVec[i].y + origin.y, indexVec.z);//New index vector
                 }
             }
         }
@@ -571,12 +569,12 @@ public class LevelManager : MonoBehaviour
     private Vector3 GetIndexToGO(GameObject go, Vector3 size3D , List<GameObject> chipLis) {
 
         // Returns -1 if go is not in the list, which gives a negative index.
-        int z = chipLis.IndexOf(go);//Index of tha ba
-        int w = z / Mathf.FloorToInt(size3D.x * size3D.y);
-        int y = z % Mathf.FloorToInt(size3D.x * size3D.y);
-        int x = y / Mathf.FloorToInt(size3D.x);
-        int v = y % Mathf.FloorToInt(size3D.x);
-        return new Vector3(v, x, w);
+        int ind = chipLis.IndexOf(go);//Index of tha ba
+        int z = ind / Mathf.FloorToInt(size3D.x * size3D.y);
+        int indInLayer = ind % Mathf.FloorToInt(size3D.x * size3D.y);
+        int y = indInLayer / Mathf.FloorToInt(size3D.x);
+        int x = indInLayer % Mathf.FloorToInt(size3D.x);
+        return new Vector3(x, y, z);
     }
 
     /// <summary>

@@ -1463,19 +1463,19 @@ public class LevelStartCreator : MonoBehaviour
 
         int z = ind / Mathf.FloorToInt(size3D.x * size3D.y);
 
-        int y = ind % Mathf.FloorToInt(size3D.x * size3D.y);
+        int indInLayer = ind % Mathf.FloorToInt(size3D.x * size3D.y);
 
-        int z1 = y / Mathf.FloorToInt(size3D.x);
+        int y = indInLayer / Mathf.FloorToInt(size3D.x);
 
-        int x1 = y % Mathf.FloorToInt(size3D.x);
+        int x = indInLayer % Mathf.FloorToInt(size3D.x);
 
 
-
-        
 
         
 
-        return new Vector3(x1, z1, z);
+        
+
+        return new Vector3(x, y, z);
 
     }
 
@@ -1562,9 +1562,7 @@ public class LevelStartCreator : MonoBehaviour
 
     {
 
-        int num = Mathf.FloorToInt(index.x) + Mathf.FloorToInt(index.y * size3D.x) + Mathf.FloorToInt(index.z * size3D.x * size3D.y);
-
-        return num;
+        return Mathf.FloorToInt(index.x) + Mathf.FloorToInt(index.y * size3D.x) + Mathf.FloorToInt(index.z * size3D.x * size3D.y);
 
     }
 
