@@ -399,9 +399,9 @@ public class LevelManager : MonoBehaviour
 
 
     //Place the chip and clear current
-    public void PlaceTheChipAndClearCurrentP(GameObject chip, Vector3 tragetIndex)
+    public void PlaceTheChipAndClearCurrentP(GameObject chip, Vector3 targetIndex)
     {
-        PlaceTheChipAndClearCurrent(chip, tragetIndex, currentLevelDetails);
+        PlaceTheChipAndClearCurrent(chip, targetIndex, currentLevelDetails);
     }
 
 

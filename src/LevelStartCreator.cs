@@ -68,7 +68,7 @@ public class LevelStartCreator : MonoBehaviour
 
 
 
-    private List<GameObject> tragetGOList = new List<GameObject>();
+    private List<GameObject> targetGOList = new List<GameObject>();
 
     private List<GameObject> oppositeGOList = new List<GameObject>();
 
@@ -401,9 +401,9 @@ public class LevelStartCreator : MonoBehaviour
 
         {
 
-            VecInt3D orginal_index = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
+            VecInt3D oppositeIndex = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
 
-            GameObject go = chipList[GetIToIndex(new Vector3(orginal_index.x, orginal_index.y, orginal_index.z), levelManager.current3DSize)];
+            GameObject go = chipList[GetIToIndex(new Vector3(oppositeIndex.x, oppositeIndex.y, oppositeIndex.z), levelManager.current3DSize)];
 
             if (go != null)
 
@@ -438,7 +438,7 @@ public class LevelStartCreator : MonoBehaviour
 
             avaliableNullList.Clear();
 
-            tragetGOList.Clear();
+            targetGOList.Clear();
 
 
 
@@ -636,7 +636,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -650,7 +650,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -664,7 +664,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -678,7 +678,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -692,7 +692,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -706,7 +706,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        tragetGOList.Add(currentTopGO);
+                        targetGOList.Add(currentTopGO);
 
                     }
 
@@ -716,9 +716,9 @@ public class LevelStartCreator : MonoBehaviour
 
             Debug.Log("Check");
 
-            GameObject traGo = tragetGOList.Count > 0 ? tragetGOList[Random.Range(0, tragetGOList.Count)] : null;
+            GameObject targetGO = targetGOList.Count > 0 ? targetGOList[Random.Range(0, targetGOList.Count)] : null;
 
-            if (traGo == null)
+            if (targetGO == null)
 
             {
 
@@ -730,7 +730,7 @@ public class LevelStartCreator : MonoBehaviour
             // Each move raises the chip one tier and adds to currentHardNess: 1 for the first
             // move, then 0.5, 0.7, 0.8, 0.8, and 1 for every move after the fifth. For example,
             // one chip moved three times adds 1 + 0.5 + 0.7 = 2.2.
-            if (sixGOList.Contains(traGo))
+            if (sixGOList.Contains(targetGO))
 
             {
 
@@ -738,45 +738,45 @@ public class LevelStartCreator : MonoBehaviour
 
             }
 
-            else if (fGOList.Contains(traGo))
+            else if (fGOList.Contains(targetGO))
 
             {
-                sixGOList.Add(traGo);
+                sixGOList.Add(targetGO);
 
-                fGOList.Remove(traGo);
+                fGOList.Remove(targetGO);
 
                 currentHardNess += 0.8f;
             }
 
-            else if (tGOList.Contains(traGo))
+            else if (tGOList.Contains(targetGO))
 
             {
-                fGOList.Add(traGo);
+                fGOList.Add(targetGO);
 
-                tGOList.Remove(traGo);
+                tGOList.Remove(targetGO);
 
                 currentHardNess += 0.8f;
             }
 
-            else if (sGOList.Contains(traGo))
+            else if (sGOList.Contains(targetGO))
 
             {
-                tGOList.Add(traGo);
+                tGOList.Add(targetGO);
 
-                sGOList.Remove(traGo);
+                sGOList.Remove(targetGO);
 
                 currentHardNess += 0.7f;
             }
 
-            else if (rGOList.Contains(traGo))
+            else if (rGOList.Contains(targetGO))
 
             {
 
-                sGOList.Add(traGo);
+                sGOList.Add(targetGO);
 
 
 
-                rGOList.Remove(traGo);
+                rGOList.Remove(targetGO);
 
                 currentHardNess += 0.5f;
 
@@ -786,7 +786,7 @@ public class LevelStartCreator : MonoBehaviour
 
             {
 
-                rGOList.Add(traGo);
+                rGOList.Add(targetGO);
 
                 currentHardNess += 1f;
 
@@ -794,7 +794,7 @@ public class LevelStartCreator : MonoBehaviour
 
             Debug.Log("traget Index vec " + indexselOfNull.x + " " + indexselOfNull.y + " " + indexselOfNull.z);
 
-            PlaceTheChipAndClearCurrentP(indexselOfNull, traGo);
+            PlaceTheChipAndClearCurrentP(indexselOfNull, targetGO);
 
             // currentHardNess starts from zero on each call, so each generation moves up to HardNess.
             if (currentHardNess>=HardNess)
@@ -992,8 +992,6 @@ public class LevelStartCreator : MonoBehaviour
 
             indexN = indexOfNormalListForCurrentList[ Random.Range(0, indexOfNormalListForCurrentList.Count)];
 
-            VecInt3D sel_orginal_index = GetOppositeIndex(GetIndexToI(indexN), midOfFinish, traStart, levelManager.currentLevelDetails);
-
         } while (chipList[indexN] == null);
 
 
@@ -1176,11 +1174,11 @@ public class LevelStartCreator : MonoBehaviour
 
         {
 
-            VecInt3D orginal_index = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
+            VecInt3D oppositeIndex = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
 
-            LevelManager.ChangeValToList(null, new Vector3(orginal_index.x, orginal_index.y, orginal_index.z), levelManager.current3DSize, chipList);
+            LevelManager.ChangeValToList(null, new Vector3(oppositeIndex.x, oppositeIndex.y, oppositeIndex.z), levelManager.current3DSize, chipList);
 
-            LevelManager.ChangeValToList(null, new Vector3(orginal_index.x, orginal_index.y, orginal_index.z + 1), levelManager.current3DSize, levelManager.chips3DList);
+            LevelManager.ChangeValToList(null, new Vector3(oppositeIndex.x, oppositeIndex.y, oppositeIndex.z + 1), levelManager.current3DSize, levelManager.chips3DList);
         }
 
         Debug.Log("Null Initilization To ChipList is Finish");
@@ -1197,7 +1195,7 @@ public class LevelStartCreator : MonoBehaviour
 
             {
 
-                VecInt3D orginal_index = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
+                VecInt3D oppositeIndex = GetOppositeIndex(GetIndexToI(indexOfNormalListForCurrentList[i]), midOfFinish, traStart, levelManager.currentLevelDetails);
 
                 ChipsType type = LevelManager.GetChipTypeFromGO(go);
 
@@ -1218,7 +1216,7 @@ public class LevelStartCreator : MonoBehaviour
 
                         {
 
-                            PlaceTheChipAndClearCurrentAtEditStart(oppositeGOList[count], new Vector3(orginal_index.x, orginal_index.y, orginal_index.z), levelManager.currentLevelDetails);
+                            PlaceTheChipAndClearCurrentAtEditStart(oppositeGOList[count], new Vector3(oppositeIndex.x, oppositeIndex.y, oppositeIndex.z), levelManager.currentLevelDetails);
 
                             oppositeGOList.RemoveAt(count); break;
 
@@ -1232,7 +1230,7 @@ public class LevelStartCreator : MonoBehaviour
 
                     {
 
-                        nullIndexPos.Add(orginal_index);
+                        nullIndexPos.Add(oppositeIndex);
 
                     }
 

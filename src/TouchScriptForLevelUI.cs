@@ -23,7 +23,7 @@ public class TouchScriptForLevelUI : MonoBehaviour
 	#region private
 	private bool isMoveStep = false;
 	private bool isCheckMoveStart = false;
-	private Vector3 tragetPos;
+	private Vector3 targetPos;
 
 	private bool isResetPos = false;
 
@@ -33,7 +33,7 @@ public class TouchScriptForLevelUI : MonoBehaviour
 	private bool isCheckClick = false;
 	private bool isMoving = false;
 	private float clickTime = 0f;
-	private int tragetLev;
+	private int targetLev;
 
 	private SelectionPannelScript selectionPannelScript;
 
@@ -90,7 +90,7 @@ public class TouchScriptForLevelUI : MonoBehaviour
 				clickTime = clickCheckTime;
 
 				ShowNumbersViaSpriteRen showNumSpc = rayCastHit.collider.GetComponentInChildren<ShowNumbersViaSpriteRen>();
-				tragetLev = showNumSpc.currentLev;
+				targetLev = showNumSpc.currentLev;
 			}
 		}
 
@@ -112,7 +112,7 @@ public class TouchScriptForLevelUI : MonoBehaviour
 				{
 					// A level with no saved key counts as locked, and only a stored 1 unlocks it.
 					bool isLocked = true;
-					string uflKey = LevelUIManager.unlockedLevStr + tragetLev;
+					string uflKey = LevelUIManager.unlockedLevStr + targetLev;
 					if(PlayerPrefs.HasKey(uflKey))
 					{
 						isLocked = PlayerPrefs.GetInt(uflKey) ==1 ? false:true;
@@ -120,11 +120,11 @@ public class TouchScriptForLevelUI : MonoBehaviour
 
 					if(!isLocked)
 					{
-						LoadLevel(tragetLev);
+						LoadLevel(targetLev);
 					}
 					else
 					{
-						selectionPannelScript.PopUP(tragetLev);
+						selectionPannelScript.PopUP(targetLev);
 					}
 
 				}
@@ -202,26 +202,26 @@ public class TouchScriptForLevelUI : MonoBehaviour
 		LevelManager.instance.LoadLevel(lv);
 	}
 
-	IEnumerator MoveTOVec(Vector3 traget, System.Action callback = null)
+	IEnumerator MoveTOVec(Vector3 target, System.Action callback = null)
 	{
-		bool isRight = traget.x < uiHolderTrans.localPosition.x;
+		bool isRight = target.x < uiHolderTrans.localPosition.x;
 		if(isRight)
 		{
 
-			while(uiHolderTrans.localPosition.x - traget.x > 0.05f)
+			while(uiHolderTrans.localPosition.x - target.x > 0.05f)
 			{
 				isMoving = true;
-				uiHolderTrans.localPosition = new Vector3(Mathf.Lerp(uiHolderTrans.localPosition.x,traget.x,0.03f * moveLerbRate),uiHolderTrans.localPosition.y,uiHolderTrans.localPosition.z);
+				uiHolderTrans.localPosition = new Vector3(Mathf.Lerp(uiHolderTrans.localPosition.x,target.x,0.03f * moveLerbRate),uiHolderTrans.localPosition.y,uiHolderTrans.localPosition.z);
 				// WaitForSeconds uses scaled time, so the slide pauses while Time.timeScale is 0.
 				yield return new WaitForSeconds(0.03f);
 			}
 		}
 		else
 		{
-			while(uiHolderTrans.localPosition.x - traget.x < -0.05f)
+			while(uiHolderTrans.localPosition.x - target.x < -0.05f)
 			{
 				isMoving = true;
-				uiHolderTrans.localPosition = new Vector3(Mathf.Lerp(uiHolderTrans.localPosition.x,traget.x,0.03f * moveLerbRate),uiHolderTrans.localPosition.y,uiHolderTrans.localPosition.z);
+				uiHolderTrans.localPosition = new Vector3(Mathf.Lerp(uiHolderTrans.localPosition.x,target.x,0.03f * moveLerbRate),uiHolderTrans.localPosition.y,uiHolderTrans.localPosition.z);
 				yield return new WaitForSeconds(0.03f);
 			}
 		}
@@ -229,7 +229,7 @@ public class TouchScriptForLevelUI : MonoBehaviour
 
 		// The lerp stops within 0.05 units of the target, so the exact position is set here before
 		// the callback runs.
-		uiHolderTrans.localPosition =traget;	
+		uiHolderTrans.localPosition =target;	
 
 		if(callback !=null)
 			callback();
@@ -261,20 +261,20 @@ public class TouchScriptForLevelUI : MonoBehaviour
 	IEnumerator MoveToIndex(bool isRight, System.Action callback = null)
 	{
 		isMoving = true;
-		int tragetIndex;
+		int targetIndex;
 		Vector3 traPos;
 		if(isRight)
 		{
-			tragetIndex = currentIndex + 1;
-			traPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(tragetIndex);
+			targetIndex = currentIndex + 1;
+			traPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(targetIndex);
 		}
 		else
 		{
-			 tragetIndex = currentIndex - 1;
-			traPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(tragetIndex);
+			 targetIndex = currentIndex - 1;
+			traPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(targetIndex);
 		}
 
-		StartCoroutine(LevelUIManager.instance.SetForCurrentUI(tragetIndex));
+		StartCoroutine(LevelUIManager.instance.SetForCurrentUI(targetIndex));
 		StartCoroutine(MoveTOVec(traPos,callback));
 
 		yield return null;
@@ -293,9 +293,9 @@ public class TouchScriptForLevelUI : MonoBehaviour
 
 	IEnumerator ResetPos()
 	{
-		tragetPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(currentIndex);
+		targetPos = uiHolderPosAtStart - LevelUIManager.instance.PosForIndex(currentIndex);
 
-		StartCoroutine(MoveTOVec(tragetPos, null));
+		StartCoroutine(MoveTOVec(targetPos, null));
 
 		yield return null;
 	}

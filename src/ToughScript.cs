@@ -42,18 +42,18 @@ public class ToughScript : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);			//Send a ray from the mouse into the screen
 			
-			Vector3 tapptedScr = Camera.main.ScreenToWorldPoint(Input.mousePosition);	//Convert the mouse position to 3D world coordinates
-			tapptedScr.z = 0;
+			Vector3 tappedScr = Camera.main.ScreenToWorldPoint(Input.mousePosition);	//Convert the mouse position to 3D world coordinates
+			tappedScr.z = 0;
 
 			// Collects every chip in chipsLayer at the tap point with depth between -1 and 5.
 			// GetCorrectGO then picks one of them.
-			Collider2D[] other2D = Physics2D.OverlapPointAll(new Vector2(tapptedScr.x,tapptedScr.y),(int)chipsLayer,-1,5f);
+			Collider2D[] other2D = Physics2D.OverlapPointAll(new Vector2(tappedScr.x,tappedScr.y),(int)chipsLayer,-1,5f);
 
 			if(other2D.Length != 0)
 			{
-				GameObject tragetGO = GetCorrectGO(other2D);
+				GameObject targetGO = GetCorrectGO(other2D);
 
-				if(tragetGO != null)
+				if(targetGO != null)
 				{
 
 					Debug.Log("PlaceAtEditMode");
@@ -62,11 +62,11 @@ public class ToughScript : MonoBehaviour
 						{
 							// Chips tagged "FieldChip" can't be picked up, but they can still be
 							// placement targets.
-							if(tragetGO.tag != "FieldChip")
+							if(targetGO.tag != "FieldChip")
 							{
-								tragetGO.GetComponent<SpriteRenderer>().color = selectedCol;
+								targetGO.GetComponent<SpriteRenderer>().color = selectedCol;
 								isChipSel = true;
-								selChipGO = tragetGO;
+								selChipGO = targetGO;
 								
 								SoundManager.instance.SelChipSound();
 							}
@@ -76,22 +76,22 @@ public class ToughScript : MonoBehaviour
 							if(!levelManager.isEditStartMode)
 							{
 								
-								Vector3 tragetIndex = levelManager.GetIndexToGOP(tragetGO,levelManager.current3DSize);
+								Vector3 targetIndex = levelManager.GetIndexToGOP(targetGO,levelManager.current3DSize);
 								
 								// The target must be below the top layer so the chip can go at z +
 								// 1. Tapping the selected chip again deselects it.
-								if(tragetIndex.z<levelManager.current3DSize.z && tragetGO != selChipGO)
+								if(targetIndex.z<levelManager.current3DSize.z && targetGO != selChipGO)
 								{	
 									isChipSel = false;
 									selChipGO.GetComponent<SpriteRenderer>().color = Color.white;
-									levelManager.PlaceTheChipAndClearCurrentP(selChipGO,tragetIndex + new Vector3(0f,0f,1f));
+									levelManager.PlaceTheChipAndClearCurrentP(selChipGO,targetIndex + new Vector3(0f,0f,1f));
 									
 									SoundManager.instance.PlaySoundForChipType(selChipGO);
 									
 									// Only successful placements count as a move.
 									levelManager.move ++;
 								}
-								else if(tragetGO != selChipGO)
+								else if(targetGO != selChipGO)
 								{
 									SoundManager.instance.DeniedSound();
 								}
@@ -104,29 +104,29 @@ public class ToughScript : MonoBehaviour
 							}
 							else
 							{
-								Vector3 tragetIndex = levelManager.GetIndexToGOP(tragetGO,levelManager.current3DSize);
-								if(tragetIndex.z<levelManager.current3DSize.z && tragetGO != selChipGO)
+								Vector3 targetIndex = levelManager.GetIndexToGOP(targetGO,levelManager.current3DSize);
+								if(targetIndex.z<levelManager.current3DSize.z && targetGO != selChipGO)
 								{
 									isChipSel = false;
 									selChipGO.GetComponent<SpriteRenderer>().color = Color.white;
 
 									// Index components are floored to whole cells for VecInt3D.
-									LevelStartCreator.instance.PlaceTheChipAndClearCurrentP(new VecInt3D(Mathf.FloorToInt(tragetIndex.x),Mathf.FloorToInt(tragetIndex.y),Mathf.FloorToInt(tragetIndex.z)),selChipGO);
+									LevelStartCreator.instance.PlaceTheChipAndClearCurrentP(new VecInt3D(Mathf.FloorToInt(targetIndex.x),Mathf.FloorToInt(targetIndex.y),Mathf.FloorToInt(targetIndex.z)),selChipGO);
 								}
 							}
 						}
 						else if(isPlaceAtEditMode)
 						{
 							Debug.Log("PlaceAtEditMode");
-							Vector3 tragetIndex = levelManager.GetIndexToGOP(tragetGO,levelManager.current3DSize);
-							if(tragetIndex.z<levelManager.current3DSize.z)
+							Vector3 targetIndex = levelManager.GetIndexToGOP(targetGO,levelManager.current3DSize);
+							if(targetIndex.z<levelManager.current3DSize.z)
 							{
 								isPlaceAtEditMode = false;
 								isChipSel = false;
 								// Places a clone of the prefab chosen in EditButton, so the prefab
 								// itself is never placed.
 								GameObject newChip = Instantiate(selChipGOAtEditMode) as GameObject;
-								levelManager.PlaceTheChipAtEditModeP(newChip,tragetIndex + new Vector3(0f,0f,1f));
+								levelManager.PlaceTheChipAtEditModeP(newChip,targetIndex + new Vector3(0f,0f,1f));
 							}
 						}
 
