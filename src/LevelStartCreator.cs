@@ -417,15 +417,15 @@ public class LevelStartCreator : MonoBehaviour
 
 
 
-        List<GameObject> rGOList = new List<GameObject>();
+        List<GameObject> movedOnceGOList = new List<GameObject>();
 
-        List<GameObject> sGOList = new List<GameObject>();
+        List<GameObject> movedTwiceGOList = new List<GameObject>();
 
-        List<GameObject> tGOList = new List<GameObject>();
+        List<GameObject> movedThriceGOList = new List<GameObject>();
 
-        List<GameObject> fGOList = new List<GameObject>();
+        List<GameObject> movedFourTimesGOList = new List<GameObject>();
 
-        List<GameObject> sixGOList = new List<GameObject>();
+        List<GameObject> movedFiveTimesGOList = new List<GameObject>();
 
         // Each pass moves at most one chip into one empty slot. A pass with no slot or no chip to
         // use is skipped and does not add hardness, so iterationNo caps the attempts, not the
@@ -626,9 +626,9 @@ public class LevelStartCreator : MonoBehaviour
 
                 }
 
-                // r, s, t, f and six hold chips moved once, twice, three, four and five or more
+                // The list a chip is in tells how often it has moved, the last one five or more
                 // times. The move count picks which weight from currentPExpRow the chip gets.
-                if (sixGOList.Contains(currentTopGO))
+                if (movedFiveTimesGOList.Contains(currentTopGO))
 
                 {
 
@@ -642,7 +642,7 @@ public class LevelStartCreator : MonoBehaviour
 
                 }
 
-                else if (fGOList.Contains(currentTopGO))
+                else if (movedFourTimesGOList.Contains(currentTopGO))
 
                 {
 
@@ -656,7 +656,7 @@ public class LevelStartCreator : MonoBehaviour
 
                 }
 
-                else if (tGOList.Contains(currentTopGO))
+                else if (movedThriceGOList.Contains(currentTopGO))
 
                 {
 
@@ -670,7 +670,7 @@ public class LevelStartCreator : MonoBehaviour
 
                 }
 
-                else if (sGOList.Contains(currentTopGO))
+                else if (movedTwiceGOList.Contains(currentTopGO))
 
                 {
 
@@ -684,7 +684,7 @@ public class LevelStartCreator : MonoBehaviour
 
                 }
 
-                else if (rGOList.Contains(currentTopGO))
+                else if (movedOnceGOList.Contains(currentTopGO))
 
                 {
 
@@ -730,7 +730,7 @@ public class LevelStartCreator : MonoBehaviour
             // Each move raises the chip one tier and adds to currentHardNess: 1 for the first
             // move, then 0.5, 0.7, 0.8, 0.8, and 1 for every move after the fifth. For example,
             // one chip moved three times adds 1 + 0.5 + 0.7 = 2.2.
-            if (sixGOList.Contains(targetGO))
+            if (movedFiveTimesGOList.Contains(targetGO))
 
             {
 
@@ -738,45 +738,45 @@ public class LevelStartCreator : MonoBehaviour
 
             }
 
-            else if (fGOList.Contains(targetGO))
+            else if (movedFourTimesGOList.Contains(targetGO))
 
             {
-                sixGOList.Add(targetGO);
+                movedFiveTimesGOList.Add(targetGO);
 
-                fGOList.Remove(targetGO);
+                movedFourTimesGOList.Remove(targetGO);
 
                 currentHardNess += 0.8f;
             }
 
-            else if (tGOList.Contains(targetGO))
+            else if (movedThriceGOList.Contains(targetGO))
 
             {
-                fGOList.Add(targetGO);
+                movedFourTimesGOList.Add(targetGO);
 
-                tGOList.Remove(targetGO);
+                movedThriceGOList.Remove(targetGO);
 
                 currentHardNess += 0.8f;
             }
 
-            else if (sGOList.Contains(targetGO))
+            else if (movedTwiceGOList.Contains(targetGO))
 
             {
-                tGOList.Add(targetGO);
+                movedThriceGOList.Add(targetGO);
 
-                sGOList.Remove(targetGO);
+                movedTwiceGOList.Remove(targetGO);
 
                 currentHardNess += 0.7f;
             }
 
-            else if (rGOList.Contains(targetGO))
+            else if (movedOnceGOList.Contains(targetGO))
 
             {
 
-                sGOList.Add(targetGO);
+                movedTwiceGOList.Add(targetGO);
 
 
 
-                rGOList.Remove(targetGO);
+                movedOnceGOList.Remove(targetGO);
 
                 currentHardNess += 0.5f;
 
@@ -786,7 +786,7 @@ public class LevelStartCreator : MonoBehaviour
 
             {
 
-                rGOList.Add(targetGO);
+                movedOnceGOList.Add(targetGO);
 
                 currentHardNess += 1f;
 
