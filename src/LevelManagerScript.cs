@@ -84,9 +84,9 @@ public class LevelManager : MonoBehaviour
     /// <param name="det">Details of level</param>
     /// <param name="parent">Parent of the field</param>
     public void InstiateBaseLayer(LevelDetails det, Transform parent) {
-        for (int i = 0; i < Mathf.FloorToInt(det.fieldCol); i++)
+        for (int i = 0; i < det.fieldCol; i++)
         {
-            for (int j = 0; j < Mathf.FloorToInt(det.fieldCol); j++)
+            for (int j = 0; j < det.fieldCol; j++)
             {
                 // Base tiles use z = 0, the layer below the chips, which start at z = 1.
                 Vector3 indexVec = new Vector3(i, j, 0);//Indec of base
@@ -113,7 +113,7 @@ public class LevelManager : MonoBehaviour
         fieldGO.transform.localScale = Vector3.one;//Field should be in scale 1 if size changes , then the localscale sud be chnaged based on size
         // The first layer of slots belongs to the base, so array entry 0 maps to z = 1. With
         // fieldCol 3, limitStart is 9 and entry 0 lands at (0,0,1).
-        int limitStart = Mathf.FloorToInt(det.fieldCol * det.fieldCol);//gets teh limit base layer
+        int limitStart = det.fieldCol * det.fieldCol;//gets teh limit base layer
         // Base tiles must be placed before chips so CheckPlacmentAtStart finds each chip by its
         // slot.
         InstiateBaseLayer(currentLevelDetails, fieldGO.transform);//Instiate base layer
@@ -133,7 +133,7 @@ public class LevelManager : MonoBehaviour
         fieldGO.transform.localScale = Vector3.one;//Field should be in scale 1 if size changes , then the localscale sud be chnaged based on size
         // The gray layout uses the same offset as the playable layout, so matching entries land in
         // matching slots.
-        int limitStart = Mathf.FloorToInt(det.fieldCol * det.fieldCol);
+        int limitStart = det.fieldCol * det.fieldCol;
         for (int i = 0; i < idArray.Length; i++)
         {
             InstiateChips((ChipsType)idArray[i], det, GetIndex(i + limitStart, det), fieldGO.transform, ChipColorType.gray);//Initstiate instiate the chips on tha fiels
@@ -155,7 +155,7 @@ public class LevelManager : MonoBehaviour
         GameObject fieldGO = Object.Instantiate(det.pref, fieldPos.position, Quaternion.identity);
         fieldGO.transform.parent = fieldPos;
         fieldGO.transform.localScale = Vector3.one;
-        int limitStart = Mathf.FloorToInt(det.fieldCol * det.fieldCol);
+        int limitStart = det.fieldCol * det.fieldCol;
 
         for (int i = 0; i < idArray.Length; i++)
         {
@@ -323,7 +323,7 @@ public class LevelManager : MonoBehaviour
             go.transform.parent = parent;
             go.transform.localScale = det.localScale;
             go.transform.localPosition = chipPos;
-            int valueCount = Mathf.FloorToInt(det.fieldCol);
+            int valueCount = det.fieldCol;
             // Front cells, with lower x + y, draw above rear ones, and each layer adds a band of
             // 2*fieldCol - 1 orders. With fieldCol 3, (0,0,1) gets 4 and (2,2,1) gets 0, while
             // (0,0,2) gets 9.
@@ -355,7 +355,7 @@ public class LevelManager : MonoBehaviour
             go.transform.parent = parent;
             go.transform.localScale = det.localScale;
             go.transform.localPosition = chipPos;
-            int valueCount = Mathf.FloorToInt(det.fieldCol);
+            int valueCount = det.fieldCol;
             int sortingOrder = (valueCount * 2 - 2) - Mathf.FloorToInt(indexVec.x) - Mathf.FloorToInt(indexVec.y) + ((valueCount * 2 - 2) + 1) * Mathf.FloorToInt(indexVec.z - 1);
             go.spriteRender.sortingOrder = sortingOrder;
         }
@@ -390,7 +390,7 @@ public class LevelManager : MonoBehaviour
         go.transform.parent = parent;
         go.transform.localScale = det.localScale;
         go.transform.localPosition = chipPos;
-        int valueCount = Mathf.FloorToInt(det.fieldCol);
+        int valueCount = det.fieldCol;
         int sortingOrder = (valueCount * 2 - 2) - Mathf.FloorToInt(indexVec.x) - Mathf.FloorToInt(indexVec.y) + ((valueCount * 2 - 2) + 1) * Mathf.FloorToInt(indexVec.z - 1);
         go.spriteRender.sortingOrder = sortingOrder;
         return go;
@@ -932,7 +932,7 @@ public class LevelManager : MonoBehaviour
         GameObject fieldGO = Object.Instantiate(det.pref, grayFieldTrans.position, Quaternion.identity);
         fieldGO.transform.parent = grayFieldTrans;
         fieldGO.transform.localScale = Vector3.one;
-        int limitStart = Mathf.FloorToInt(det.fieldCol * det.fieldCol);//gets teh limit base layer
+        int limitStart = det.fieldCol * det.fieldCol;//gets teh limit base layer
         for (int i = 0; i < intAry.Length; i++)
         {
             // Throws on any entry that is not an integer; an empty string gives one entry that

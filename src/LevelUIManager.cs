@@ -97,7 +97,7 @@ public class LevelUIManager : MonoBehaviour
             if (i >= 0 && i <= 49 && !currentLevList.Contains(i))
             {
 
-                GameObject instGO = Instantiate(uiParentPref) as GameObject;
+                GameObject instGO = Instantiate(uiParentPref);
 
                 instGO.transform.parent = uiHolderGO.transform;
 

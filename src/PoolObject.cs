@@ -57,7 +57,7 @@ public class PoolObject : MonoBehaviour, IPoolUIObj
     /// </summary>
     public virtual void DestroyPool()
     {
-        ObjectPoolScript.instance.ReturnGO((IPoolObj)this);
+        ObjectPoolScript.instance.ReturnGO(this);
     }
 
     /// <summary>

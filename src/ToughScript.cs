@@ -47,7 +47,7 @@ public class ToughScript : MonoBehaviour
 
 			// Collects every chip in chipsLayer at the tap point with depth between -1 and 5.
 			// GetCorrectGO then picks one of them.
-			Collider2D[] other2D = Physics2D.OverlapPointAll(new Vector2(tappedScr.x,tappedScr.y),(int)chipsLayer,-1,5f);
+			Collider2D[] other2D = Physics2D.OverlapPointAll(new Vector2(tappedScr.x,tappedScr.y),chipsLayer,-1,5f);
 
 			if(other2D.Length != 0)
 			{
@@ -125,7 +125,7 @@ public class ToughScript : MonoBehaviour
 								isChipSel = false;
 								// Places a clone of the prefab chosen in EditButton, so the prefab
 								// itself is never placed.
-								GameObject newChip = Instantiate(selChipGOAtEditMode) as GameObject;
+								GameObject newChip = Instantiate(selChipGOAtEditMode);
 								levelManager.PlaceTheChipAtEditModeP(newChip,targetIndex + new Vector3(0f,0f,1f));
 							}
 						}
