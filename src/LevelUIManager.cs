@@ -116,12 +116,12 @@ public class LevelUIManager : MonoBehaviour
         {
             if (minInd > currentLevList[i] || maxInd < currentLevList[i])
             {
-                int x = (currentLevList[i]);
+                int removedInd = currentLevList[i];
                 currentLevList.RemoveAt(i);
                 i--;
 
-                DestroyUIChip(uiGOList[x]);
-                uiGOList[x] = null;
+                DestroyUIChip(uiGOList[removedInd]);
+                uiGOList[removedInd] = null;
             }
         }
         yield return null;

@@ -39,12 +39,12 @@ public class SelectionUIPannelScript : MonoBehaviour
 		
 		for (int i = 0;i< levelToSpawn.Count;i++)
 		{
-			LevelSet tile = levelToSpawn[i];
+			LevelSet levSet = levelToSpawn[i];
 			
-			string uflKey = LevelUIManager.unlockedLevStr + tile.id;
+			string unlockKey = LevelUIManager.unlockedLevStr + levSet.id;
 			// A missing key reads as 0, so unsaved levels are locked, and any non-zero value
 			// unlocks.
-			bool isLock = PlayerPrefs.GetInt(uflKey, 0) == 0;
+			bool isLock = PlayerPrefs.GetInt(unlockKey, 0) == 0;
 			
 			IPoolObj pObj = ObjectPoolScript.instance.GetGO(typeof(IPoolUIObj));
 			ITileButton uiTile = (pObj as IPoolUIObj).tileBtn;
@@ -65,23 +65,23 @@ public class SelectionUIPannelScript : MonoBehaviour
 			
 			// isLock is captured when the tile is built. After a successful unlock the tile is
 			// re-initialised as unlocked, so the next tap loads the level.
-			uiTile.Init(new LevelTileUI.LevelTile(tile.id,isLock), ()=>{
+			uiTile.Init(new LevelTileUI.LevelTile(levSet.id,isLock), ()=>{
 				if(isLock)
 				{
-					PopUP(tile.id,((bool sucess) =>
+					PopUP(levSet.id,((bool sucess) =>
                 	{
                 		if(!sucess)return;
                         
-						uiTile.Init(new LevelTileUI.LevelTile(tile.id, false), () =>
+						uiTile.Init(new LevelTileUI.LevelTile(levSet.id, false), () =>
 						{
-							LevelManager.instance.LoadLevel(tile.id);
+							LevelManager.instance.LoadLevel(levSet.id);
 							DisableMe();
 						});
                 	}));
                 }
                 else
                 {
-					LevelManager.instance.LoadLevel(tile.id);                    				
+					LevelManager.instance.LoadLevel(levSet.id);                    				
 				    DisableMe();
 				}
             });

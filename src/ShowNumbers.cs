@@ -17,9 +17,9 @@ public class ShowNumbers : MonoBehaviour
 
         if (no >= 1000)
         {
-            int x = no / 1000;
+            int digit = no / 1000;
             imageArr[3].enabled = true;
-            imageArr[3].sprite = numberSprites[x];
+            imageArr[3].sprite = numberSprites[digit];
             no = no % 1000;
 
         }
@@ -35,9 +35,9 @@ public class ShowNumbers : MonoBehaviour
 
         if (no >= 100)
         {
-            int x = no / 100;
+            int digit = no / 100;
             imageArr[2].enabled = true;
-            imageArr[2].sprite = numberSprites[x];
+            imageArr[2].sprite = numberSprites[digit];
             no = no % 100;
 
         }
@@ -61,9 +61,9 @@ public class ShowNumbers : MonoBehaviour
 
         if (no >= 10)
         {
-            int x = no / 10;
+            int digit = no / 10;
             imageArr[1].enabled = true;
-            imageArr[1].sprite = numberSprites[x];
+            imageArr[1].sprite = numberSprites[digit];
             no = no % 10;
 
         }
@@ -87,8 +87,7 @@ public class ShowNumbers : MonoBehaviour
         if (no >= 0)
         {
             imageArr[0].enabled = true;
-            int x = no;
-            imageArr[0].sprite = numberSprites[x];
+            imageArr[0].sprite = numberSprites[no];
             no = no % 1;
 
         }

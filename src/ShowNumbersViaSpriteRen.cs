@@ -32,10 +32,10 @@ public class ShowNumbersViaSpriteRen : MonoBehaviour {
 	{
 
 		bool isLocked = true;
-		string uflKey = LevelUIManager.unlockedLevStr + no;
-		if(PlayerPrefs.HasKey(uflKey))
+		string unlockKey = LevelUIManager.unlockedLevStr + no;
+		if(PlayerPrefs.HasKey(unlockKey))
 		{
-			isLocked = PlayerPrefs.GetInt(uflKey) ==1 ? false:true;
+			isLocked = PlayerPrefs.GetInt(unlockKey) ==1 ? false:true;
 		}
 
 		if(!isLocked)
@@ -45,14 +45,14 @@ public class ShowNumbersViaSpriteRen : MonoBehaviour {
 
 
 		currentLev = no;
-		int temp;
+		int digit;
 
 		// The input must be below 10000 so that the thousands value is a single digit.
 		if(no>=1000)
 		{
-			temp = no/1000;
+			digit = no/1000;
 			spriteRenArr[3].enabled = true;
-			spriteRenArr[3].sprite = numberSprites[temp];
+			spriteRenArr[3].sprite = numberSprites[digit];
 			no = no%1000;
 		}
 		else
@@ -66,9 +66,9 @@ public class ShowNumbersViaSpriteRen : MonoBehaviour {
 	
 		if(no>=100)
 		{
-			temp = no/100;
+			digit = no/100;
 			spriteRenArr[2].enabled = true;
-			spriteRenArr[2].sprite = numberSprites[temp];
+			spriteRenArr[2].sprite = numberSprites[digit];
 			no = no%100;
 		}
 		else
@@ -89,9 +89,9 @@ public class ShowNumbersViaSpriteRen : MonoBehaviour {
 		
 		if(no>=10)
 		{
-			temp = no/10;
+			digit = no/10;
 			spriteRenArr[1].enabled = true;
-			spriteRenArr[1].sprite = numberSprites[temp];
+			spriteRenArr[1].sprite = numberSprites[digit];
 			no = no%10;
 		}
 		else
@@ -112,8 +112,7 @@ public class ShowNumbersViaSpriteRen : MonoBehaviour {
 		if(no>=0)			
 		{
 			spriteRenArr[0].enabled = true;
-			temp =no;
-			spriteRenArr[0].sprite = numberSprites[temp];
+			spriteRenArr[0].sprite = numberSprites[no];
 			no = no%1;
 		}
 		else

@@ -112,10 +112,10 @@ public class TouchScriptForLevelUI : MonoBehaviour
 				{
 					// A level with no saved key counts as locked, and only a stored 1 unlocks it.
 					bool isLocked = true;
-					string uflKey = LevelUIManager.unlockedLevStr + targetLev;
-					if(PlayerPrefs.HasKey(uflKey))
+					string unlockKey = LevelUIManager.unlockedLevStr + targetLev;
+					if(PlayerPrefs.HasKey(unlockKey))
 					{
-						isLocked = PlayerPrefs.GetInt(uflKey) ==1 ? false:true;
+						isLocked = PlayerPrefs.GetInt(unlockKey) ==1 ? false:true;
 					}
 
 					if(!isLocked)
