@@ -538,8 +538,8 @@ public class LevelManager : MonoBehaviour
         rotVec[1] = new Vector3((newIndexVec.y), -(newIndexVec.x), 0);
         for (int i = 0; i < rotVec.Length; i++)
         {
-            Vector3 A = new Vector3(newIndexVec.x, newIndexVec.y, 0);
-            Vector3 cross = Vector3.Cross(A, rotVec[i]).normalized;
+            Vector3 flatIndexVec = new Vector3(newIndexVec.x, newIndexVec.y, 0);
+            Vector3 cross = Vector3.Cross(flatIndexVec, rotVec[i]).normalized;
             if (isClockWise)
             {
                 if (cross.z == -1)
