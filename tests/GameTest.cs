@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -40,11 +39,6 @@ public abstract class GameTest : IDisposable
     protected static int Pref(string key)
     {
         return PlayerPrefs.GetInt(key, -1);
-    }
-
-    protected static object Field(object target, string name)
-    {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 
     /// <summary>The chip layers, a letter a cell (x + y * side + layer * side²), '.' for none.</summary>
